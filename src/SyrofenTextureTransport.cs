@@ -1,3 +1,4 @@
+using NaughtyAttributes;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityHawk;
@@ -8,7 +9,7 @@ public class SyrofenTextureTransport : MonoBehaviour {
   public Material blitMaterial;
   public RawImage rawImage;
   
-  [SerializeField, Readonly] private RenderTexture _auxTexture;
+  [SerializeField, ReadOnly] private RenderTexture _auxTexture;
 
   private void OnEnable() {
     if (rawImage == null) {
