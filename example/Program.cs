@@ -13,7 +13,9 @@ for (int f = 0; f < 40; f++) {
   // A line typed under "0", two of the shopkeeper's (the count drops as one begins), "0".
   emulator.Call("SetNpcId", f < 6 || f > 24 ? "0" : "shopkeeper");
   emulator.Call("SetCharCount", (f < 6 ? 4 * f : f < 15 ? f - 5 : f - 14).ToString());
-  var floats = string.Join(" ", scene.audio.mixer.floats.Concat(scene.visual.mat.floats));
-  var screen = scene.rawImage.texture;
-  if (f % 10 == 9) Debug.Log($"{floats} screen {screen.width}x{screen.height}");
+  if (f % 10 == 9) {
+    var floats = string.Join(" ", scene.audio.mixer.floats.Concat(scene.visual.mat.floats));
+    var screen = scene.rawImage.texture;
+    Debug.Log($"{floats} screen {screen.width}x{screen.height}");
+  }
 }
