@@ -17,6 +17,10 @@ public class Apr09Audio : MonoBehaviour {
     action.action.performed += OnPress;
   }
 
+  void OnDestroy() {
+    action.action.performed -= OnPress;
+  }
+
   void OnPress(InputAction.CallbackContext ctx) {
     float delta = Random.Range(0.1f, 0.3f);
     // Yields -1 or 1, since the integer upper bound is exclusive.

@@ -1,3 +1,4 @@
+using System.Linq;
 using Newtonsoft.Json.Linq;
 using NaughtyAttributes;
 using UnityEngine;
@@ -58,8 +59,8 @@ public class Apr09Dialogue : MonoBehaviour {
       dialogue = null;
       lineIndex = -1;
     } else if (_script.ContainsKey(npcId)) {
-      var obj = (language == Language.Chinese ? _script[npcId]["chinese"] : _script[npcId]["english"])[lineIndex];
-      dialogue = obj.ToString();
+      var obj = (language == Language.Chinese ? _script[npcId]["chinese"] : _script[npcId]["english"]).ElementAtOrDefault(lineIndex);
+      dialogue = obj?.ToString();
     } else {
       Debug.LogError("No dialogue for npc " + npcId);
       dialogue = null;

@@ -17,9 +17,13 @@ public class SyrofenTextureTransport : MonoBehaviour {
     }
   }
 
+  private void OnDisable() {
+    if (_auxTexture) _auxTexture.Release();
+  }
+
   private void Update() {
     if (blitMaterial) {
-      // Allocated only on first blit, copying the emulator texture's settings at that moment; it
+      // Created only on first blit, copying the emulator texture's settings at that moment; it
       // is never recreated.
       if (_auxTexture == null) {
         _auxTexture = new RenderTexture(emulator.Texture);

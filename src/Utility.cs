@@ -3,7 +3,6 @@ using System.Collections;
 using UnityEngine;
 
 public static class Utility {
-  // Runs the action once, delay seconds later.
   public static void SetTimeout(MonoBehaviour owner, Action action, float delay) {
     owner.StartCoroutine(Run());
 

@@ -36,7 +36,6 @@ namespace UnityEngine {
     public GameObject gameObject;
     public bool enabled = true;
     bool started;
-    // Coroutines go on after their behaviour is disabled.
     static List<IEnumerator> routines = new();
 
     public T GetComponent<T>() => all.Where(b => b.gameObject == gameObject).OfType<T>().FirstOrDefault();
@@ -45,7 +44,6 @@ namespace UnityEngine {
       if (routine.MoveNext()) routines.Add(routine);
     }
 
-    // One frame of the player loop.
     public static void Frame(float dt) {
       Time.deltaTime = dt;
       Time.time += dt;
@@ -83,6 +81,7 @@ namespace UnityEngine {
     public int width, height;
     public RenderTexture(int width, int height) => (this.width, this.height) = (width, height);
     public RenderTexture(RenderTexture other) : this(other.width, other.height) { }
+    public void Release() { }
   }
 
   public class Material : Object {
@@ -157,7 +156,6 @@ namespace UnityEngine.InputSystem {
     bool enabled;
     public event Action<CallbackContext> performed;
     public void Enable() => enabled = true;
-    // The bound key is pressed.
     public void Press() {
       if (enabled) performed?.Invoke(default);
     }

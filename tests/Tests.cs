@@ -17,15 +17,14 @@ public class Tests {
 
   [Fact]
   public void PitchTurnsBackAtTheEdgeAndFollows() {
-    var audio = s.audio;
     Frames(1);
     for (int i = 0; i < 20; i++) {
-      audio.targetPitch = 1.95f;
-      audio.action.action.Press();
-      Assert.InRange(audio.targetPitch, 1.65f, 1.85f);
+      s.audio.targetPitch = 1.95f;
+      s.audio.action.action.Press();
+      Assert.InRange(s.audio.targetPitch, 1.65f, 1.85f);
     }
     Frames(30);
-    Assert.Equal(audio.targetPitch, audio.mixer.floats["Pitch"], 0.01f);
+    Assert.Equal(s.audio.targetPitch, s.audio.mixer.floats["Pitch"], 0.01f);
   }
 
   [Fact]
@@ -76,7 +75,7 @@ public class Tests {
       return d.textPanel.activeSelf ? d.text.text : "";
     }
     Frames(1);
-    Shown("0", 9, 1);
+    Shown("a", 9, 1);
     Assert.Empty(Shown("a", 1, 4));
     Assert.Equal("你", Shown("a", 1, 3));
     Assert.Equal("你", Shown("a", 0, 1));
