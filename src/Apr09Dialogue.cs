@@ -59,8 +59,7 @@ public class Apr09Dialogue : MonoBehaviour {
       dialogue = null;
       lineIndex = -1;
     } else if (_script.ContainsKey(npcId)) {
-      var obj = (language == Language.Chinese ? _script[npcId]["chinese"] : _script[npcId]["english"]).ElementAtOrDefault(lineIndex);
-      dialogue = obj?.ToString();
+      dialogue = (language == Language.Chinese ? _script[npcId]["chinese"] : _script[npcId]["english"]).ElementAtOrDefault(lineIndex)?.ToString();
     } else {
       Debug.LogError("No dialogue for npc " + npcId);
       dialogue = null;
