@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityHawk;
 
-// The scene as the editor builds it: a GameObject a script, its fields joined.
+// The scene as the editor builds it: one GameObject per script, its fields joined.
 public class Scene {
   public Emulator emulator = Add<Emulator>();
   public Apr09Audio audio = Add<Apr09Audio>();
